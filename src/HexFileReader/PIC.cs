@@ -44,7 +44,7 @@ namespace HexFileReader
 			if(progMem != null)
 			{
 				Flash = new byte[FlashSize];
-				Utils.Fill(Flash, 0xff);
+				Utils.Utils.Fill(Flash, 0xff);
 				Array.Copy(progMem, 0, Flash, 0, System.Math.Min(Flash.Length, progMem.Length));
 			}
 			else
@@ -53,7 +53,7 @@ namespace HexFileReader
 			if(eeProm != null)
 			{
 				EEPROM = new byte[EEPROMSize];
-				Utils.Fill(EEPROM, 0xff);
+				Utils.Utils.Fill(EEPROM, 0xff);
 				Array.Copy(eeProm, 0, EEPROM, 0, System.Math.Min(EEPROM.Length, eeProm.Length));
 			}
 			else
@@ -62,7 +62,7 @@ namespace HexFileReader
 			if(id != null)
 			{
 				ID = new byte[IDSize];
-				Utils.Fill(ID, 0xff);
+				Utils.Utils.Fill(ID, 0xff);
 				Array.Copy(id, 0, ID, 0, System.Math.Min(ID.Length, id.Length));
 			}
 			else
@@ -71,7 +71,7 @@ namespace HexFileReader
 			if(config != null)
 			{
 				Config = new byte[ConfigSize];
-				Utils.Fill(Config, 0xff);
+				Utils.Utils.Fill(Config, 0xff);
 				Array.Copy(config, 0, Config, 0, System.Math.Min(Config.Length, config.Length));
 			}
 			else
@@ -111,7 +111,7 @@ namespace HexFileReader
 					{
 						// The row offset is cast to ushort, so offsets of 65536 or more would
 						// wrap; the 32768-byte flash fits.
-						result += "[" + HexEncoding.ToString(new byte[] { Utils.HiByte((ushort)x), Utils.LoByte((ushort)x) }) + "]";
+						result += "[" + HexEncoding.ToString(new byte[] { Utils.Utils.HiByte((ushort)x), Utils.Utils.LoByte((ushort)x) }) + "]";
 						result += HexEncoding.ToString(row, true) + "\r\n";
 					}
 				}

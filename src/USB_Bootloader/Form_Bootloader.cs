@@ -50,6 +50,7 @@ namespace USB_Bootloader
 		private System.Windows.Forms.CheckBox checkBoxFlash;
 		private System.Windows.Forms.GroupBox groupConnection;
 		private System.Windows.Forms.Button buttonVerify;
+		private System.Windows.Forms.Button buttonPowerMonitor;
 		private System.Windows.Forms.GroupBox groupStatus;
 
 		public Form_Bootloader()
@@ -359,6 +360,7 @@ namespace USB_Bootloader
 			// the last timer tick.
 			buttonWrite.Enabled = (!isRunning && isLoaded && isConnected);
 			buttonVerify.Enabled = (!isRunning && isLoaded && isConnected);
+			buttonPowerMonitor.Enabled = (!isRunning && isConnected);
 			progressBar1.Visible = isRunning;
 
 			// This block runs at most once: it hides textBoxMain, which keeps the condition false
@@ -543,6 +545,7 @@ namespace USB_Bootloader
 			this.progressBar1 = new System.Windows.Forms.ProgressBar();
 			this.groupDevice = new System.Windows.Forms.GroupBox();
 			this.buttonVerify = new System.Windows.Forms.Button();
+			this.buttonPowerMonitor = new System.Windows.Forms.Button();
 			this.groupHex = new System.Windows.Forms.GroupBox();
 			this.groupData = new System.Windows.Forms.GroupBox();
 			this.checkBoxFlash = new System.Windows.Forms.CheckBox();
@@ -618,6 +621,17 @@ namespace USB_Bootloader
 			this.buttonVerify.UseVisualStyleBackColor = true;
 			this.buttonVerify.Click += new System.EventHandler(this.buttonVerify_Click);
 			// 
+			// buttonPowerMonitor
+			// 
+			this.buttonPowerMonitor.Enabled = false;
+			this.buttonPowerMonitor.Location = new System.Drawing.Point(231, 19);
+			this.buttonPowerMonitor.Name = "buttonPowerMonitor";
+			this.buttonPowerMonitor.Size = new System.Drawing.Size(83, 23);
+			this.buttonPowerMonitor.TabIndex = 4;
+			this.buttonPowerMonitor.Text = "Power &Monitor";
+			this.buttonPowerMonitor.UseVisualStyleBackColor = true;
+			this.buttonPowerMonitor.Click += new System.EventHandler(this.buttonPowerMonitor_Click);
+			// 
 			// checkBoxEEPROM
 			// 
 			this.checkBoxEEPROM.AutoSize = true;
@@ -692,6 +706,7 @@ namespace USB_Bootloader
 			// 
 			// groupDevice
 			// 
+			this.groupDevice.Controls.Add(this.buttonPowerMonitor);
 			this.groupDevice.Controls.Add(this.buttonVerify);
 			this.groupDevice.Controls.Add(this.buttonWrite);
 			this.groupDevice.Controls.Add(this.buttonErase);
