@@ -32,11 +32,12 @@ namespace HexFileReader
 		{
 			isValid = true;
 			int upper = 0;
-			foreach(string line in File.ReadAllLines(filename))
+			foreach(string text in File.ReadAllLines(filename))
 			{
-				if(line.Trim().Length == 0)
+				string line = text.Trim();
+				if(line.Length == 0)
 					continue;
-				byte[] record = ParseRecord(line.Trim());
+				byte[] record = ParseRecord(line);
 				if(record == null)
 				{
 					isValid = false;
