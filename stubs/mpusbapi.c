@@ -79,6 +79,17 @@ static long program_offset(uint32_t address, uint32_t count, int first, int last
 	return -1;
 }
 
+/* A read's reply: the 5 header bytes, then count bytes of memory from offset; none when offset is
+ * -1 or the reply would not fit one packet. */
+static void answer(const unsigned char *data, long offset, uint32_t count)
+{
+	if (offset >= 0 && 5 + count <= PACKET_SIZE) {
+		memcpy(reply, data, 5);
+		memcpy(reply + 5, memory + offset, count);
+		reply_length = 5 + count;
+	}
+}
+
 uint32_t _MPUSBGetDeviceCount(const char *vid_pid)
 {
 	return device() != NULL && vid_pid != NULL && strcasecmp(vid_pid, "vid_04d8&pid_000b") == 0;
@@ -118,24 +129,14 @@ uint32_t _MPUSBWrite(void *handle, const unsigned char *data, uint32_t length, u
 	switch (data[0]) {
 	case READ_FLASH:
 	case READ_CONFIG:
-		offset = program_offset(address, count, FLASH, CONFIG);
-		if (offset >= 0 && 5 + count <= PACKET_SIZE) {
-			memcpy(reply, data, 5);
-			memcpy(reply + 5, memory + offset, count);
-			reply_length = 5 + count;
-		}
+		answer(data, program_offset(address, count, FLASH, CONFIG), count);
 		return 1;
 	case READ_EEPROM:
 		address &= 0xFF;
-		if (address + count <= EEPROM_SIZE && 5 + count <= PACKET_SIZE) {
-			memcpy(reply, data, 5);
-			memcpy(reply + 5, memory + EEPROM_OFFSET + address, count);
-			reply_length = 5 + count;
-		}
+		answer(data, address + count <= EEPROM_SIZE ? EEPROM_OFFSET + address : -1, count);
 		return 1;
 	case WRITE_FLASH:
-		offset = program_offset(address, count, FLASH, ID);
-		if (offset >= 0 && 5 + count <= length)
+		if (5 + count <= length && (offset = program_offset(address, count, FLASH, ID)) >= 0)
 			for (uint32_t i = 0; i < count; i++)
 				memory[offset + i] &= data[5 + i];
 		break;
@@ -146,8 +147,7 @@ uint32_t _MPUSBWrite(void *handle, const unsigned char *data, uint32_t length, u
 			memset(memory + offset, 0xFF, count * BLOCK_SIZE);
 		break;
 	case WRITE_CONFIG:
-		offset = program_offset(address, count, CONFIG, CONFIG);
-		if (offset >= 0 && 5 + count <= length)
+		if (5 + count <= length && (offset = program_offset(address, count, CONFIG, CONFIG)) >= 0)
 			memcpy(memory + offset, data + 5, count);
 		break;
 	case WRITE_EEPROM:
