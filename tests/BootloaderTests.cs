@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using HexFileReader;
 using usb_api;
 using Xunit;
@@ -65,6 +66,23 @@ namespace PMflash.Tests
 
 			Assert.All(read.Flash.Skip(0x800), b => Assert.Equal(0xff, b));
 			Assert.All(read.EEPROM, b => Assert.Equal(0xff, b));
+		}
+
+		[Fact]
+		public void WriteStopsWhenTheEraseFails()
+		{
+			PIC pic = ImageTests.Load(ImageTests.HexFile);
+			// The device has 32 KB of flash, so erasing the block at 0x8000 fails.
+			pic.FlashSize = 0x8040;
+			// Closes the message box that reports the erase error.
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(box => box.Close());
+			timer.Start();
+
+			uint ret = bli.Write(bw, ref pic);
+			timer.Stop();
+
+			Assert.Equal(3u, ret);
 		}
 
 		[Fact]

@@ -161,9 +161,13 @@ namespace usb_api
             byte[] address = new byte[3];
             byte[] data16Bytes = new byte[16];
 
-            // The erase runs first because flash must be erased before it can be programmed. Its
-            // return value is overwritten by the first write.
+            // The erase runs first because flash must be erased before it can be programmed. If it
+            // fails, nothing is written and its error is returned.
             uint ret = this.Erase(bw, vpic);
+            if (ret != 1)
+            {
+                return ret;
+            }
             byte[] sizeToBeWritten;
             string status = "Writing...";
 
@@ -428,14 +432,13 @@ namespace usb_api
             pic.EEPROM = new byte[pic.EEPROMSize];
 
             writeSize = 59;
-            // The address sends only the low byte (addr cast to byte), so EEPROM addresses wrap
-            // past 255.
+            // The address splits into high and low bytes, as in Write.
             for (int addr = 0; addr < pic.EEPROM.Length - 1; )
             {
                 // The last chunk is trimmed to the remaining length. Example: a 256-byte EEPROM is
                 // read as 59, 59, 59, 59 and then 20 bytes.
                 if (addr + writeSize > pic.EEPROM.Length) { writeSize = pic.EEPROM.Length - addr; }
-                ret = BootCommand(Commands.ReadEEPROM, (byte)writeSize, new byte[3] { 0, 0, (byte)addr }, null, out readData);
+                ret = BootCommand(Commands.ReadEEPROM, (byte)writeSize, new byte[3] { 0, Utils.Utils.HiByte(Utils.Utils.LoWord(addr)), Utils.Utils.LoByte(Utils.Utils.LoWord(addr)) }, null, out readData);
                 if (ret != 1)
                 {
                     return ret;
