@@ -27,9 +27,8 @@ namespace usb_api
         /// </summary>
         protected override void OpenPipes()
         {
-            uint uiErrorCount = 0;
-            myOutPipe = _MPUSBOpen(uiErrorCount, vid_pid_boot, out_pipe, 0, 0);
-            myInPipe = _MPUSBOpen(uiErrorCount, vid_pid_boot, in_pipe, 1, 0);
+            myOutPipe = _MPUSBOpen(0, vid_pid_boot, out_pipe, 0, 0);
+            myInPipe = _MPUSBOpen(0, vid_pid_boot, in_pipe, 1, 0);
             prvPipesOpen = true;
         }
 
@@ -168,7 +167,7 @@ namespace usb_api
             {
                 return ret;
             }
-            byte[] sizeToBeWritten;
+            byte[] readData;
             string status = "Writing...";
 
             bw.ReportProgress(0, status);
@@ -212,17 +211,17 @@ namespace usb_api
                     address[1] = Utils.Utils.HiByte(addr);
                     address[2] = Utils.Utils.LoByte(addr);
                     Array.Copy(vpic.EEPROM, addr, data16Bytes, 0, 16);
-                    ret = BootCommand(Commands.WriteEEPROM, 0x00, address, data16Bytes, out sizeToBeWritten);			//Write EEPROM
+                    ret = BootCommand(Commands.WriteEEPROM, 0x00, address, data16Bytes, out readData);			//Write EEPROM
                     if (ret != 1)
                     {
                         return 3;
                     }
-                    ret = BootCommand(Commands.ReadEEPROM, (byte)data16Bytes.Length, address, null, out sizeToBeWritten);	//verify
+                    ret = BootCommand(Commands.ReadEEPROM, (byte)data16Bytes.Length, address, null, out readData);	//verify
                     if (ret != 1)
                     {
                         return 3;
                     }
-                    else if (!Utils.Utils.Compare(sizeToBeWritten, data16Bytes))
+                    else if (!Utils.Utils.Compare(readData, data16Bytes))
                     {
                         return 3;
                     }
@@ -245,13 +244,13 @@ namespace usb_api
                 Array.Copy(vpic.ID, idBuf, Math.Min(vpic.ID.Length, idBuf.Length));
                 // The return values of these three ID commands are not checked. Only the final
                 // compare decides whether 4 is returned.
-                BootCommand(Commands.EraseFlash, 0x00, address, null, out sizeToBeWritten);	//Erase IDlocs
+                BootCommand(Commands.EraseFlash, 0x00, address, null, out readData);	//Erase IDlocs
 
-                BootCommand(Commands.WriteFlash, 0x00, address, idBuf, out sizeToBeWritten);	//Write IDlocs
+                BootCommand(Commands.WriteFlash, 0x00, address, idBuf, out readData);	//Write IDlocs
 
                 //Verify IDlocs
-                BootCommand(Commands.ReadFlash, (byte)16, address, null, out sizeToBeWritten);
-                if (!Utils.Utils.Compare(sizeToBeWritten, idBuf))
+                BootCommand(Commands.ReadFlash, (byte)16, address, null, out readData);
+                if (!Utils.Utils.Compare(readData, idBuf))
                 {
                     return 4;
                 }
@@ -266,17 +265,17 @@ namespace usb_api
                 address[0] = (byte)MemoryRegion.Config;
                 address[1] = 0;
                 address[2] = 0;
-                ret = BootCommand(Commands.WriteConfig, 0x00, address, vpic.Config, out sizeToBeWritten);						//Write Config
+                ret = BootCommand(Commands.WriteConfig, 0x00, address, vpic.Config, out readData);						//Write Config
                 if (ret != 1)
                 {
                     return 5;
                 }
-                ret = BootCommand(Commands.ReadConfig, (byte)vpic.Config.Length, address, null, out sizeToBeWritten);	//verify
+                ret = BootCommand(Commands.ReadConfig, (byte)vpic.Config.Length, address, null, out readData);	//verify
                 if (ret != 1)
                 {
                     return 5;
                 }
-                else if (!Utils.Utils.Compare(sizeToBeWritten, vpic.Config))
+                else if (!Utils.Utils.Compare(readData, vpic.Config))
                 {
                     return 5;
                 }
@@ -295,7 +294,7 @@ namespace usb_api
             int numberOfBytesToWrite = ((vpic.Flash == null) ? 0 : (vpic.Flash.Length - 2048)) + ((vpic.EEPROM == null) ? 0 : vpic.EEPROM.Length) + ((vpic.ID == null) ? 0 : vpic.ID.Length) + ((vpic.Config == null) ? 0 : vpic.Config.Length);
             byte[] address = new byte[3];
             byte[] data16Bytes = new byte[16];
-            byte[] sizeToBeWritten;
+            byte[] readData;
             string status = "Verifying...";
 
             bw.ReportProgress(0, status);
@@ -334,12 +333,12 @@ namespace usb_api
                     address[1] = Utils.Utils.HiByte(addr);
                     address[2] = Utils.Utils.LoByte(addr);
                     Array.Copy(vpic.EEPROM, addr, data16Bytes, 0, 16);
-                    uint ret = BootCommand(Commands.ReadEEPROM, (byte)data16Bytes.Length, address, null, out sizeToBeWritten);
+                    uint ret = BootCommand(Commands.ReadEEPROM, (byte)data16Bytes.Length, address, null, out readData);
                     if (ret != 1)
                     {
                         return 3;
                     }
-                    else if (!Utils.Utils.Compare(sizeToBeWritten, data16Bytes))
+                    else if (!Utils.Utils.Compare(readData, data16Bytes))
                     {
                         return 3;
                     }
@@ -361,8 +360,8 @@ namespace usb_api
                 Array.Copy(vpic.ID, idBuf, Math.Min(vpic.ID.Length, idBuf.Length));
 
                 //Verify IDlocs
-                BootCommand(Commands.ReadFlash, (byte)16, address, null, out sizeToBeWritten);
-                if (!Utils.Utils.Compare(sizeToBeWritten, idBuf))
+                BootCommand(Commands.ReadFlash, (byte)16, address, null, out readData);
+                if (!Utils.Utils.Compare(readData, idBuf))
                 {
                     return 4;
                 }
@@ -377,12 +376,12 @@ namespace usb_api
                 address[1] = 0;
                 address[2] = 0;
 
-                uint ret = BootCommand(Commands.ReadConfig, (byte)vpic.Config.Length, address, null, out sizeToBeWritten);	//verify
+                uint ret = BootCommand(Commands.ReadConfig, (byte)vpic.Config.Length, address, null, out readData);	//verify
                 if (ret != 1)
                 {
                     return 5;
                 }
-                else if (!Utils.Utils.Compare(sizeToBeWritten, vpic.Config))
+                else if (!Utils.Utils.Compare(readData, vpic.Config))
                 {
                     return 5;
                 }
@@ -409,21 +408,21 @@ namespace usb_api
             // Flash is read in chunks of 59 bytes. The last chunk shrinks to what remains.
             // Example: with FlashSize 32768, the loop reads 555 full chunks (32745 bytes) and then
             // 23 bytes.
-            int writeSize = 59;
-            byte[] readData = new byte[writeSize];
+            int readSize = 59;
+            byte[] readData = new byte[readSize];
             // Unlike Write, this read starts at address 0, so the bootloader area is included.
             for (int addr = 0; addr < pic.Flash.Length - 1; )
             {
-                if (addr + writeSize > pic.FlashSize - 1) { writeSize = pic.FlashSize - addr; }
-                ret = BootCommand(Commands.ReadFlash, (byte)writeSize, new byte[3] { 0, Utils.Utils.HiByte(Utils.Utils.LoWord(addr)), Utils.Utils.LoByte(Utils.Utils.LoWord(addr)) }, null, out readData);
+                if (addr + readSize > pic.FlashSize - 1) { readSize = pic.FlashSize - addr; }
+                ret = BootCommand(Commands.ReadFlash, (byte)readSize, new byte[3] { 0, Utils.Utils.HiByte(Utils.Utils.LoWord(addr)), Utils.Utils.LoByte(Utils.Utils.LoWord(addr)) }, null, out readData);
                 if (ret != 1)
                 {
                     return ret;
                 }
-                Array.Copy(readData, 0, pic.Flash, addr, writeSize);
+                Array.Copy(readData, 0, pic.Flash, addr, readSize);
 
-                bw.ReportProgress((int)(100f * (float)(bytesRead += writeSize) / (float)totalBytesToRead), status);
-                addr += writeSize;
+                bw.ReportProgress((int)(100f * (float)(bytesRead += readSize) / (float)totalBytesToRead), status);
+                addr += readSize;
             }
 
             status = "Reading EEPROM...";
@@ -431,22 +430,22 @@ namespace usb_api
 
             pic.EEPROM = new byte[pic.EEPROMSize];
 
-            writeSize = 59;
+            readSize = 59;
             // The address splits into high and low bytes, as in Write.
             for (int addr = 0; addr < pic.EEPROM.Length - 1; )
             {
                 // The last chunk is trimmed to the remaining length. Example: a 256-byte EEPROM is
                 // read as 59, 59, 59, 59 and then 20 bytes.
-                if (addr + writeSize > pic.EEPROM.Length) { writeSize = pic.EEPROM.Length - addr; }
-                ret = BootCommand(Commands.ReadEEPROM, (byte)writeSize, new byte[3] { 0, Utils.Utils.HiByte(Utils.Utils.LoWord(addr)), Utils.Utils.LoByte(Utils.Utils.LoWord(addr)) }, null, out readData);
+                if (addr + readSize > pic.EEPROM.Length) { readSize = pic.EEPROM.Length - addr; }
+                ret = BootCommand(Commands.ReadEEPROM, (byte)readSize, new byte[3] { 0, Utils.Utils.HiByte(Utils.Utils.LoWord(addr)), Utils.Utils.LoByte(Utils.Utils.LoWord(addr)) }, null, out readData);
                 if (ret != 1)
                 {
                     return ret;
                 }
-                Array.Copy(readData, 0, pic.EEPROM, addr, writeSize);
+                Array.Copy(readData, 0, pic.EEPROM, addr, readSize);
 
-                bw.ReportProgress((int)(100f * (float)(bytesRead += writeSize) / (float)totalBytesToRead), status);
-                addr += writeSize;
+                bw.ReportProgress((int)(100f * (float)(bytesRead += readSize) / (float)totalBytesToRead), status);
+                addr += readSize;
             }
 
             status = "Reading ID...";
