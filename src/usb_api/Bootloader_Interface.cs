@@ -74,7 +74,7 @@ namespace usb_api
                         // requested. The copy then starts at offset 5 and keeps only the data.
                         ret = BootCommand((byte)cmd, (byte)(5 + length), buffer, out readData);
                         dataout = new byte[length];
-                        System.Array.Copy(readData, 5, dataout, 0, (int)length);
+                        System.Array.Copy(readData, 5, dataout, 0, length);
                         return ret;
                     }
                 case Commands.EraseFlash:
@@ -175,7 +175,7 @@ namespace usb_api
             if (vpic.Flash != null)
             {
                 status = "Writing Flash...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 // Only whole 16-byte blocks starting at 0x800 are sent. With Length - 15 as the
                 // bound, a trailing remainder of under 16 bytes is not written. The address is a
                 // ushort, so images must stay below 64 KB.
@@ -194,7 +194,7 @@ namespace usb_api
                     }
                     else
                     {
-                        bw.ReportProgress((int)(100f * (float)(numBytesWritten += 16) / (float)numberOfBytesToWrite), status);
+                        bw.ReportProgress((int)(100f * (numBytesWritten += 16) / numberOfBytesToWrite), status);
                     }
                 }
             }
@@ -202,7 +202,7 @@ namespace usb_api
             if (vpic.EEPROM != null)
             {
                 status = "Writing EEPROM...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 // EEPROM is written in 16-byte blocks from address 0, and each block is read back
                 // before moving on.
                 for (ushort addr = 0; addr < (vpic.EEPROM.Length - 15); addr += 16)
@@ -225,14 +225,14 @@ namespace usb_api
                     {
                         return 3;
                     }
-                    bw.ReportProgress((int)(100f * (float)(numBytesWritten += 16) / (float)numberOfBytesToWrite), status);
+                    bw.ReportProgress((int)(100f * (numBytesWritten += 16) / numberOfBytesToWrite), status);
                 }
             }
 
             if (vpic.ID != null)
             {
                 status = "Writing ID...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 // ID locations are reached as flash at region 0x20.
                 address[0] = (byte)MemoryRegion.IDlocs;
                 address[1] = 0;
@@ -249,18 +249,18 @@ namespace usb_api
                 BootCommand(Commands.WriteFlash, 0x00, address, idBuf, out readData);	//Write IDlocs
 
                 //Verify IDlocs
-                BootCommand(Commands.ReadFlash, (byte)16, address, null, out readData);
+                BootCommand(Commands.ReadFlash, 16, address, null, out readData);
                 if (!Utils.Utils.Compare(readData, idBuf))
                 {
                     return 4;
                 }
-                bw.ReportProgress((int)(100f * (float)(numBytesWritten += 16) / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * (numBytesWritten += 16) / numberOfBytesToWrite), status);
             }
 
             if (vpic.Config != null)
             {
                 status = "Writing Config...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 //Write the configuration bits
                 address[0] = (byte)MemoryRegion.Config;
                 address[1] = 0;
@@ -279,7 +279,7 @@ namespace usb_api
                 {
                     return 5;
                 }
-                bw.ReportProgress((int)(100f * (float)(numBytesWritten += vpic.Config.Length) / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * (numBytesWritten += vpic.Config.Length) / numberOfBytesToWrite), status);
             }
             return 1;
         }
@@ -302,7 +302,7 @@ namespace usb_api
             if (vpic.Flash != null)
             {
                 status = "Verifying Flash...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 // The same 0x800 start and whole-block rule as Write apply here, so the same bytes
                 // are compared as were written.
                 for (ushort addr = 0x800; addr < (vpic.Flash.Length - 15); addr += 16)
@@ -318,7 +318,7 @@ namespace usb_api
                     }
                     else
                     {
-                        bw.ReportProgress((int)(100f * (float)(numBytesWritten += 16) / (float)numberOfBytesToWrite), status);
+                        bw.ReportProgress((int)(100f * (numBytesWritten += 16) / numberOfBytesToWrite), status);
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace usb_api
             if (vpic.EEPROM != null)
             {
                 status = "Verifying EEPROM...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 for (ushort addr = 0; addr < (vpic.EEPROM.Length - 15); addr += 16)
                 {
                     address[0] = 0;
@@ -342,14 +342,14 @@ namespace usb_api
                     {
                         return 3;
                     }
-                    bw.ReportProgress((int)(100f * (float)(numBytesWritten += 16) / (float)numberOfBytesToWrite), status);
+                    bw.ReportProgress((int)(100f * (numBytesWritten += 16) / numberOfBytesToWrite), status);
                 }
             }
 
             if (vpic.ID != null)
             {
                 status = "Verifying ID...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 address[0] = (byte)MemoryRegion.IDlocs;
                 address[1] = 0;
                 address[2] = 0;
@@ -360,18 +360,18 @@ namespace usb_api
                 Array.Copy(vpic.ID, idBuf, Math.Min(vpic.ID.Length, idBuf.Length));
 
                 //Verify IDlocs
-                BootCommand(Commands.ReadFlash, (byte)16, address, null, out readData);
+                BootCommand(Commands.ReadFlash, 16, address, null, out readData);
                 if (!Utils.Utils.Compare(readData, idBuf))
                 {
                     return 4;
                 }
-                bw.ReportProgress((int)(100f * (float)(numBytesWritten += 16) / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * (numBytesWritten += 16) / numberOfBytesToWrite), status);
             }
 
             if (vpic.Config != null)
             {
                 status = "Verifying Config...";
-                bw.ReportProgress((int)(100f * (float)numBytesWritten / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * numBytesWritten / numberOfBytesToWrite), status);
                 address[0] = (byte)MemoryRegion.Config;
                 address[1] = 0;
                 address[2] = 0;
@@ -385,7 +385,7 @@ namespace usb_api
                 {
                     return 5;
                 }
-                bw.ReportProgress((int)(100f * (float)(numBytesWritten += vpic.Config.Length) / (float)numberOfBytesToWrite), status);
+                bw.ReportProgress((int)(100f * (numBytesWritten += vpic.Config.Length) / numberOfBytesToWrite), status);
             }
             return 1;
         }
@@ -401,7 +401,7 @@ namespace usb_api
             int bytesRead = 0;
 
             string status = "Reading Flash...";
-            bw.ReportProgress((int)(100f * (float)bytesRead / (float)totalBytesToRead), status);
+            bw.ReportProgress((int)(100f * bytesRead / totalBytesToRead), status);
 
             pic.Flash = new byte[pic.FlashSize];
 
@@ -421,12 +421,12 @@ namespace usb_api
                 }
                 Array.Copy(readData, 0, pic.Flash, addr, readSize);
 
-                bw.ReportProgress((int)(100f * (float)(bytesRead += readSize) / (float)totalBytesToRead), status);
+                bw.ReportProgress((int)(100f * (bytesRead += readSize) / totalBytesToRead), status);
                 addr += readSize;
             }
 
             status = "Reading EEPROM...";
-            bw.ReportProgress((int)(100f * (float)bytesRead / (float)totalBytesToRead), status);
+            bw.ReportProgress((int)(100f * bytesRead / totalBytesToRead), status);
 
             pic.EEPROM = new byte[pic.EEPROMSize];
 
@@ -444,12 +444,12 @@ namespace usb_api
                 }
                 Array.Copy(readData, 0, pic.EEPROM, addr, readSize);
 
-                bw.ReportProgress((int)(100f * (float)(bytesRead += readSize) / (float)totalBytesToRead), status);
+                bw.ReportProgress((int)(100f * (bytesRead += readSize) / totalBytesToRead), status);
                 addr += readSize;
             }
 
             status = "Reading ID...";
-            bw.ReportProgress((int)(100f * (float)bytesRead / (float)totalBytesToRead), status);
+            bw.ReportProgress((int)(100f * bytesRead / totalBytesToRead), status);
 
             pic.ID = new byte[pic.IDSize];
 
@@ -462,10 +462,10 @@ namespace usb_api
             }
             Array.Copy(readData, pic.ID, pic.IDSize);
 
-            bw.ReportProgress((int)(100f * (float)(bytesRead += pic.IDSize) / (float)totalBytesToRead), status);
+            bw.ReportProgress((int)(100f * (bytesRead += pic.IDSize) / totalBytesToRead), status);
 
             status = "Reading Config...";
-            bw.ReportProgress((int)(100f * (float)bytesRead / (float)totalBytesToRead), status);
+            bw.ReportProgress((int)(100f * bytesRead / totalBytesToRead), status);
 
             pic.Config = new byte[pic.ConfigSize];
 
@@ -476,7 +476,7 @@ namespace usb_api
             }
             Array.Copy(readData, pic.Config, pic.ConfigSize);
 
-            bw.ReportProgress((int)(100f * (float)(bytesRead += pic.ConfigSize) / (float)totalBytesToRead), status);
+            bw.ReportProgress((int)(100f * (bytesRead += pic.ConfigSize) / totalBytesToRead), status);
 
             return 1;
         }
@@ -488,7 +488,7 @@ namespace usb_api
             byte[] data = new byte[0];
             // Reset sends no payload and gets no reply. The length and data arguments are ignored
             // for this command.
-            uint ret = BootCommand(Commands.Reset, (byte)0x01, data, data/*dummy*/, out data);		//size doesn't matter. Doesnt' respond.
+            uint ret = BootCommand(Commands.Reset, 0x01, data, data/*dummy*/, out data);		//size doesn't matter. Doesnt' respond.
             return ret;
         }
 
@@ -525,11 +525,11 @@ namespace usb_api
                 {
                     return ret;
                 }
-                bw.ReportProgress((int)(100f * (float)(writesDone += 64) / (float)totalWrites), status);
+                bw.ReportProgress((int)(100f * (writesDone += 64) / totalWrites), status);
             }
 
             status = "Erasing EEPROM...";
-            bw.ReportProgress((int)(100f * (float)writesDone / (float)totalWrites), status);
+            bw.ReportProgress((int)(100f * writesDone / totalWrites), status);
             //Erase EEPROM by writing all 0xFF's to it
 
             byte[] data16Bytes = new byte[16];
@@ -544,14 +544,14 @@ namespace usb_api
                 {
                     return ret;
                 }
-                bw.ReportProgress((int)(100f * (float)(writesDone += 16) / (float)totalWrites), status);
+                bw.ReportProgress((int)(100f * (writesDone += 16) / totalWrites), status);
             }
 
             status = "Erasing ID...";
-            bw.ReportProgress((int)(100f * (float)writesDone / (float)totalWrites), status);
+            bw.ReportProgress((int)(100f * writesDone / totalWrites), status);
             //Erase ID's
             BootCommand(Commands.EraseFlash, 0x01, new byte[] { 0x20, 0x00, 0x00 }, null, out dummy);
-            bw.ReportProgress((int)(100f * ((float)++writesDone) / (float)totalWrites), status);
+            bw.ReportProgress((int)(100f * ++writesDone / totalWrites), status);
 
             //No need to erase config bits, because a new write will overwrite config bits every time.
             return 1;
