@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Utils;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -455,7 +454,7 @@ namespace usb_api
 
             // ID and config are read with ReadConfig at region 0x20 or 0x30, each in a single
             // request, so each size must fit in one byte.
-            ret = BootCommand(Commands.ReadConfig, (byte)pic.IDSize, new byte[3] { 0x20, 0, 0 }, null, out readData);
+            ret = BootCommand(Commands.ReadConfig, (byte)pic.IDSize, new byte[3] { (byte)MemoryRegion.IDlocs, 0, 0 }, null, out readData);
             if (ret != 1)
             {
                 return ret;
@@ -469,7 +468,7 @@ namespace usb_api
 
             pic.Config = new byte[pic.ConfigSize];
 
-            ret = BootCommand(Commands.ReadConfig, (byte)pic.ConfigSize, new byte[3] { 0x30, 0, 0 }, null, out readData);
+            ret = BootCommand(Commands.ReadConfig, (byte)pic.ConfigSize, new byte[3] { (byte)MemoryRegion.Config, 0, 0 }, null, out readData);
             if (ret != 1)
             {
                 return ret;
@@ -550,7 +549,7 @@ namespace usb_api
             status = "Erasing ID...";
             bw.ReportProgress((int)(100f * writesDone / totalWrites), status);
             //Erase ID's
-            BootCommand(Commands.EraseFlash, 0x01, new byte[] { 0x20, 0x00, 0x00 }, null, out dummy);
+            BootCommand(Commands.EraseFlash, 0x01, new byte[] { (byte)MemoryRegion.IDlocs, 0x00, 0x00 }, null, out dummy);
             bw.ReportProgress((int)(100f * ++writesDone / totalWrites), status);
 
             //No need to erase config bits, because a new write will overwrite config bits every time.
